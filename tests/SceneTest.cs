@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -30,5 +32,35 @@ public abstract class SceneTest
         {
             Host.Frame();
         }
+    }
+
+    /// <summary>
+    /// Runs single frames until done, at most the given count, so a broken job fails instead of hanging.
+    /// </summary>
+    protected static void RunUntil(Func<bool> done, int most, params string[] keys)
+    {
+        for (int i = 0; i < most && !done(); i++)
+        {
+            Run(1, keys);
+        }
+    }
+
+    /// <summary>
+    /// What Debug.Log and Gizmos print while the action runs.
+    /// </summary>
+    protected static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 }

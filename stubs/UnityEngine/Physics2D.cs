@@ -206,15 +206,16 @@ public static class Physics2D
                     alongX = false;
                 }
 
-                if (Overlaps(overlap))
-                {
-                    float share = bodyA != null && bodyB != null ? 0.5f : 1;
-                    Push(bodyA, a.center - (Vector3)b.center, overlap, alongX, share);
-                    Push(bodyB, b.center - (Vector3)a.center, overlap, alongX, share);
-                    overlap = Overlap(a.center, a.size, b);
-                }
+                // Bodies in touch are set exactly against each other, so a message sees them stopped.
                 bool touching = overlap.x > overlapSlop && overlap.y >= -touchDistance || overlap.y > overlapSlop && overlap.x >= -touchDistance;
-                if (touching && now.Add((a, b)) && !contacts.Contains((a, b)))
+                if (!touching)
+                {
+                    continue;
+                }
+                float share = bodyA != null && bodyB != null ? 0.5f : 1;
+                Push(bodyA, a.center - (Vector3)b.center, overlap, alongX, share);
+                Push(bodyB, b.center - (Vector3)a.center, overlap, alongX, share);
+                if (now.Add((a, b)) && !contacts.Contains((a, b)))
                 {
                     a.gameObject.Receive("OnCollisionEnter2D", new Collision2D { collider = b });
                     b.gameObject.Receive("OnCollisionEnter2D", new Collision2D { collider = a });
@@ -231,7 +232,7 @@ public static class Physics2D
     }
 
     /// <summary>
-    /// Pushes a body out along one axis, away from the other box, and stops its velocity into it;
+    /// Moves a body along one axis to just touch the other box and stops its velocity into it;
     /// a body pushed up onto something also loses its x velocity (friction).
     /// </summary>
     static void Push(Rigidbody2D body, Vector3 away, Vector2 overlap, bool alongX, float share)
