@@ -31,6 +31,7 @@ public static class Scenes
         NewWall(-14.5f, 1, 4);
         NewWall(19, 0.5f, 1);
         NewWall(30.5f, 1, 4);
+        NewOneWayPlatform(1.5f, 1.5f, 2);
         NewPlayer(0, 0.5f);
         NewItem("Apple", 1, -3, 0.5f);
         NewItem("Goal", 0, 28.5f, 0.5f);
@@ -62,6 +63,17 @@ public static class Scenes
         var wall = NewBox("Wall", x, y, 1, height, platformLayer);
         wall.tag = "Wall";
         return wall;
+    }
+
+    /// <summary>
+    /// Thin, on the platform layer, so the player can stand and jump on it.
+    /// </summary>
+    public static GameObject NewOneWayPlatform(float x, float y, float width)
+    {
+        var platform = NewBox("OneWayPlatform", x, y, width, 0.2f, platformLayer);
+        platform.AddComponent<PlatformEffector2D>();
+        platform.AddComponent<OneWayPlatform>();
+        return platform;
     }
 
     public static GameObject NewPlayer(float x, float y)

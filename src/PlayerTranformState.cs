@@ -55,9 +55,6 @@ public class PlayerTranformState : MonoBehaviour
     {
         get { return oneWayPlatform; }
     }
-    /// <summary>
-    /// Nothing shown here calls this setter.
-    /// </summary>
     public void SetOnWayPlatform(bool value)
     {
         oneWayPlatform = value;
