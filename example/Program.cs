@@ -16,11 +16,10 @@ public static class Program
         Host.buildSettings = Scenes.buildSettings;
         Host.Load(0);
         string line;
-        int frames = 1;
         while (!Host.quitRequested && (line = Console.ReadLine()) != null)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            frames = 1;
+            int frames = 1;
             if (words.Length == 0)
             {
                 continue;

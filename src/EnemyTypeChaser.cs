@@ -22,8 +22,7 @@ public class EnemyTypeChaser : MonoBehaviour
     Animator animator;
     Vector3 originScale;
     /// <summary>
-    /// Starts at 0, so this enemy stays still until a cliff check, a chase or an obstacle sets a
-    /// direction; 0 times -1 stays 0.
+    /// 1 or -1 from Start; a cliff check, a chase or an obstacle changes it.
     /// </summary>
     int nextDir;
     bool onChaser;
@@ -43,6 +42,9 @@ public class EnemyTypeChaser : MonoBehaviour
 
     void Start()
     {
+        // Picks 1 or -1 with even odds, as EnemyTypeMove does, so it patrols from the start.
+        nextDir = Random.Range(-1, 1) == 0 ? 1 : -1;
+        Flip();
     }
 
     void Update()

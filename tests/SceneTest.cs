@@ -46,6 +46,21 @@ public abstract class SceneTest
     }
 
     /// <summary>
+    /// The lowest and highest x that the object reaches in the given frames.
+    /// </summary>
+    protected static (float min, float max) RangeOfX(Transform transform, int frames)
+    {
+        float min = transform.position.x, max = min;
+        for (int i = 0; i < frames; i++)
+        {
+            Run(1);
+            min = Math.Min(min, transform.position.x);
+            max = Math.Max(max, transform.position.x);
+        }
+        return (min, max);
+    }
+
+    /// <summary>
     /// What Debug.Log and Gizmos print while the action runs.
     /// </summary>
     protected static string Printed(Action action)
