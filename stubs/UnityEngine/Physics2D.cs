@@ -61,7 +61,6 @@ public class Collision2D
 public struct RaycastHit2D
 {
     public Collider2D collider;
-    public Transform transform => collider?.transform;
 }
 
 public struct LayerMask
