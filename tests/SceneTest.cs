@@ -16,7 +16,6 @@ public abstract class SceneTest
     {
         Host.buildSettings = Scenes.buildSettings;
         Host.Clear();
-        Host.keys = new HashSet<string>();
         Host.quitRequested = false;
         Time.timeScale = 1;
         UnityEngine.Random.InitState(1);
