@@ -25,7 +25,7 @@ public class Rigidbody2D : Component
     /// <summary>
     /// Mass is 1, so an impulse is a change of velocity.
     /// </summary>
-    public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+    public void AddForce(Vector2 force, ForceMode2D mode)
     {
         velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
     }

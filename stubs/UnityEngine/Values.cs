@@ -31,7 +31,7 @@ public struct Vector3
     public float y;
     public float z;
 
-    public Vector3(float x, float y, float z = 0)
+    public Vector3(float x, float y, float z)
     {
         this.x = x;
         this.y = y;
