@@ -25,9 +25,9 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// enemyPos may be null, which takes damage without the knockback.
+    /// enemy may be null, which takes damage without the knockback.
     /// </summary>
-    void Damaged(GameObject enemyPos)
+    void Damaged(GameObject enemy)
     {
 
         if (!isDie)
@@ -36,9 +36,9 @@ public class Player : MonoBehaviour
             animator.SetInteger("hp", hp);
             animator.SetTrigger("isDamaged");
 
-            if (enemyPos != null)
+            if (enemy != null)
             {
-                DamagedReaction(enemyPos);
+                DamagedReaction(enemy);
             }
 
             if (hp <= 0)
@@ -105,11 +105,11 @@ public class Player : MonoBehaviour
         // Moves the player to layer 1 once paused.
         gameObject.layer = 1;
     }
-    void DamagedReaction(GameObject enemyPos)
+    void DamagedReaction(GameObject enemy)
     {
         rb.velocity = Vector2.zero;
         // Knockback of 2 units away from the enemy, and 5 up.
-        int dir = transform.position.x - enemyPos.transform.position.x > 0 ? 2 : -2;
+        int dir = transform.position.x - enemy.transform.position.x > 0 ? 2 : -2;
         rb.AddForce(new Vector2(dir, 5f), ForceMode2D.Impulse);
     }
     void SteppedAttackReaction()
