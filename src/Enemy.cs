@@ -117,13 +117,13 @@ public class Enemy : MonoBehaviour
 
     void CallSteppedRange()
     {
-        BoxCollider2D bColider = GetComponent<BoxCollider2D>();
+        BoxCollider2D boxCollider = GetComponent<BoxCollider2D>();
         // Strip sits on the top edge of the collider, e.g. offset y 0 and size y 1 gives a strip
         // centred at y 0.5, 0.05 tall.
         // The box query is in world space, so the collider's offset and size take the scale.
         Vector3 scale = transform.localScale;
-        steppedCheckBoxOffset = new Vector3(bColider.offset.x * scale.x, bColider.offset.y * scale.y + (bColider.size.y / 2f) * Mathf.Abs(scale.y), 0);
-        steppedCheckBoxSize = new Vector3(bColider.size.x * Mathf.Abs(scale.x), 0.05f, 0);
+        steppedCheckBoxOffset = new Vector3(boxCollider.offset.x * scale.x, boxCollider.offset.y * scale.y + (boxCollider.size.y / 2f) * Mathf.Abs(scale.y), 0);
+        steppedCheckBoxSize = new Vector3(boxCollider.size.x * Mathf.Abs(scale.x), 0.05f, 0);
     }
     void DamagedReaction()
     {

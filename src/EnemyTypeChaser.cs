@@ -111,9 +111,9 @@ public class EnemyTypeChaser : MonoBehaviour
             {
                 // MoveTowards never overshoots, so the enemy stops on the target's x rather than
                 // jittering past it.
-                float stap = speed * Time.deltaTime;
+                float step = speed * Time.deltaTime;
                 Vector3 targetPos = new Vector3(targetChaser.position.x, transform.position.y, transform.position.z);
-                transform.position = Vector3.MoveTowards(transform.position, targetPos, stap);
+                transform.position = Vector3.MoveTowards(transform.position, targetPos, step);
             }
         }
         else
